@@ -104,6 +104,8 @@ public class CDebugTests
     {
         Assert.StartsWith("Warning: missing", Out("0:0:1", () => CDebug.Null("missing")));
         Assert.Equal("", Out("0:0:0", () => CDebug.Null("missing")));
+        Reset("0:0:1");
+        Assert.True(CDebug.GetSetting().NullEnabled);
     }
 
     [Fact]
@@ -126,13 +128,15 @@ public class CDebugTests
             Assert.Equal("red", net.color);
             Assert.True(CDebug.GetSettingLogset(new CDebugLogset("UI")).enable);
 
-            Reset("Missing");
+            Reset("0:0:0");
             Assert.False(CDebug.GetSetting().NullEnabled);
         }
         finally
         {
             File.Delete("Resources/CDebugSetting.json");
         }
+        Reset(null);
+        Assert.False(CDebug.GetSetting().NullEnabled);
     }
 
     [Fact]

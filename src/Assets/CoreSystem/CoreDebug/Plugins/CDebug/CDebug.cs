@@ -300,8 +300,8 @@ public class CDebug
     {
         if (_setting == null)
         {
-            string _name_ = PlayerPrefs.GetString("CoreSystem_CDebugSetting_Data", "CDebugSetting");
-            CDebugSetting _data_ = Resources.Load<CDebugSetting>(_name_);
+            string _dat_ = PlayerPrefs.GetString("CoreSystem_CDebugSetting_Data");
+            CDebugSetting _data_ = string.IsNullOrEmpty(_dat_) ? Resources.Load<CDebugSetting>("CDebugSetting") : GetCDebugSettingEditor();
             if (_data_ != null)
             {
                 _setting = _data_;
