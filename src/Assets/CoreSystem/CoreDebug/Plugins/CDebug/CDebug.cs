@@ -237,10 +237,10 @@ public class CDebug
         {
             if (!string.IsNullOrEmpty(tag.format))
             {
-                object[] datetime = new object[args.Length + 1];
-                datetime[0] = format;
-                args.CopyTo(datetime, 1);
-                message = string.Format(tag.format, datetime);
+                object[] formatArgs = new object[args.Length + 1];
+                formatArgs[0] = format;
+                args.CopyTo(formatArgs, 1);
+                message = string.Format(tag.format, formatArgs);
             }
             else
             {
