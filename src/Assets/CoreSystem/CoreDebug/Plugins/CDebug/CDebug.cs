@@ -364,21 +364,21 @@ public class CDebug
         if (!string.IsNullOrEmpty(dat))
         {
             string[] lines = dat.Split("@");
-            string[] _0_ = lines[0].Split(":");
-            result.DebugMenu = _0_[0] == "1";
-            result.SystemTrace = _0_[1] == "1";
-            result.NullEnabled = _0_[2] == "1";
+            string[] flags = lines[0].Split(":");
+            result.DebugMenu = flags[0] == "1";
+            result.SystemTrace = flags[1] == "1";
+            result.NullEnabled = flags[2] == "1";
 
             List<CDebugLogset> logsets = new List<CDebugLogset>();
             CDebugLogset tag;
-            string[] iii;
+            string[] fields;
             for (int i = 1; i < lines.Length; i++)
             {
                 tag = new CDebugLogset();
-                iii = lines[i].Split(":");
-                tag.name = iii[0];
-                tag.enable = iii[1] == "1";
-                tag.trace = iii[2] == "1";
+                fields = lines[i].Split(":");
+                tag.name = fields[0];
+                tag.enable = fields[1] == "1";
+                tag.trace = fields[2] == "1";
 
                 logsets.Add(tag);
             }
