@@ -300,11 +300,11 @@ public class CDebug
     {
         if (_setting == null)
         {
-            string _dat_ = PlayerPrefs.GetString("CoreSystem_CDebugSetting_Data");
-            CDebugSetting _data_ = string.IsNullOrEmpty(_dat_) ? Resources.Load<CDebugSetting>("CDebugSetting") : GetCDebugSettingEditor();
-            if (_data_ != null)
+            string dat = PlayerPrefs.GetString("CoreSystem_CDebugSetting_Data");
+            CDebugSetting setting = string.IsNullOrEmpty(dat) ? Resources.Load<CDebugSetting>("CDebugSetting") : GetCDebugSettingEditor();
+            if (setting != null)
             {
-                _setting = _data_;
+                _setting = setting;
             }
             else
             {
