@@ -31,11 +31,11 @@ public class CDebugSetting : ScriptableObject
 
     public void SetSets(CDebugLogset tag)
     {
-        CDebugLogs _t_ = GetSets(tag.name);
-        if (_t_ != null)
+        CDebugLogs logs = GetSets(tag.name);
+        if (logs != null)
         {
-            tag.enable = _t_.enable;
-            tag.trace = _t_.trace;
+            tag.enable = logs.enable;
+            tag.trace = logs.trace;
         }
     }
 
