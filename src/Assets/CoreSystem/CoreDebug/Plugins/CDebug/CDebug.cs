@@ -165,7 +165,7 @@ public class CDebug
 
     public static void Monitor(string name, string format, params object[] args)
     {
-        var setting = GetSettingEditor();
+        GetSettingEditor();
         if (Debug.isDebugBuild)
         {
             string message = format;
